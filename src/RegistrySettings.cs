@@ -31,18 +31,26 @@ namespace eSync
                 {
                     // Once a subkey is missing the chain stays null and later segments are
                     // skipped, so a partial path never yields a value.
+                    RegistryKey parentKey = targetKey;
                     targetKey = targetKey.OpenSubKey(subKey);
+                    if (parentKey != rootKey)
+                    {
+                        parentKey.Close();
+                    }
                 }
             }
             if (targetKey!=null)
             {
                 if (section != "")
                 {
+                    RegistryKey pathKey = targetKey;
                     targetKey = targetKey.OpenSubKey(section);
+                    pathKey.Close();
                 }
                 if (targetKey != null)
                 {
                     objectValue = targetKey.GetValue(key);
+                    targetKey.Close();
                 }
             }
             return objectValue;
@@ -123,7 +131,12 @@ namespace eSync
                 {
                     if (targetKey != null)
                     {
+                        RegistryKey parentKey = targetKey;
                         targetKey = targetKey.CreateSubKey(subKey);
+                        if (parentKey != rootKey)
+                        {
+                            parentKey.Close();
+                        }
                     }
                 }
 
@@ -131,12 +144,15 @@ namespace eSync
                 {
                     if (section != "")
                     {
+                        RegistryKey pathKey = targetKey;
                         targetKey = targetKey.CreateSubKey(section);
+                        pathKey.Close();
                     }
 
                     if (targetKey != null)
                     {
                         targetKey.SetValue(key, objectValue);
+                        targetKey.Close();
                         writeSuccessful = true;
                     }
                 }
